@@ -74,12 +74,6 @@ public class create : MonoBehaviour
                     m_EnemyCount++;
                 }
             }
-            else
-            {
-                // This return also skips the boss check, so the boss can only appear on a frame
-                // where spawning was allowed.
-                return;
-            }
 
 
 
