@@ -84,7 +84,7 @@ public static class Program
         Enemy boss = spawner.boss.AddComponent<Enemy>();
         (boss.HP, boss.money, boss.power) = (200, 100, 40);
         spawner.boss.AddComponent<BossBehavior>();
-        (spawner.m_EnemyMax, spawner.m_EnemyTime) = (80, 2);
+        (spawner.m_EnemyMax, spawner.m_EnemyTime) = (150, 2);
         UIManager ui = new GameObject("Canvas").AddComponent<UIManager>();
         ui.gameObject.AddComponent<UseSkill>();
         ui.PauseMenu = new GameObject("PauseMenu");
