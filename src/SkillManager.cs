@@ -66,13 +66,14 @@ public class SkillManager : MonoBehaviour
             return;
         }
         GameObject player = GameObject.FindWithTag("Player");
+        float damage = player.GetComponent<PlayerGrow>().ACK * multiplier[skill];
         foreach (string tag in new[] { "enemy", "Boss" })
         {
             foreach (GameObject target in GameObject.FindGameObjectsWithTag(tag))
             {
                 if (Vector3.Distance(target.transform.position, player.transform.position) <= range)
                 {
-                    target.GetComponent<Enemy>().TakeDamage(player.GetComponent<PlayerGrow>().ACK * multiplier[skill]);
+                    target.GetComponent<Enemy>().TakeDamage(damage);
                 }
             }
         }
