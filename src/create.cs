@@ -59,7 +59,7 @@ public class create : MonoBehaviour
             // One random point is picked per frame. The timer only counts down when that point is
             // within 75 units and the count is below m_EnemyMax.
             GameObject MonstersPoint = CreatePoints[Random.Range(0, CreatePoints.Length)];
-            PlayerGrow playerGrow = (PlayerGrow)GameObject.FindWithTag("Player").GetComponent(typeof(PlayerGrow));
+            PlayerGrow playerGrow = GameObject.FindWithTag("Player").GetComponent<PlayerGrow>();
             m_Distance = Vector3.Distance(MonstersPoint.transform.position, m_Player.transform.position);
             if (m_Distance <= 75 && m_EnemyCount < m_EnemyMax)
             {
@@ -98,7 +98,7 @@ public class create : MonoBehaviour
             // mode.
             if (!GameObject.FindWithTag("Boss"))
             {
-                PlayerGrow playerGrow = (PlayerGrow)GameObject.FindWithTag("Player").GetComponent(typeof(PlayerGrow));
+                PlayerGrow playerGrow = GameObject.FindWithTag("Player").GetComponent<PlayerGrow>();
 
                 if (playerGrow.HuntCount >= 50)
                 {

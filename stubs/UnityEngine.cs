@@ -67,12 +67,7 @@ public class GameObject : Object
 
     public T GetComponent<T>()
     {
-        return (T)(object)GetComponent(typeof(T));
-    }
-
-    public Component GetComponent(Type type)
-    {
-        return components.Find(type.IsInstanceOfType);
+        return (T)(object)components.Find(c => c is T);
     }
 
     public static GameObject FindWithTag(string tag)
