@@ -54,7 +54,7 @@ public class GameTests
         Assert.True(splash.Menu.activeSelf && !Screen.fullScreen);
         Wait(2.875f);
         Assert.True(splash);
-        Engine.Frame(0.125f);
+        Engine.Frame(Program.FrameSeconds);
         Assert.False(splash);
     }
 
